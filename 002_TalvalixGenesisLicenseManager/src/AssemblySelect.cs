@@ -113,13 +113,15 @@ namespace Talvalix.Genesis.LicenseManager
 		private void AssemblySelect_Load(object sender, System.EventArgs e)
 		{
 			// Binding happens on Load, so Assemblies must be set before ShowDialog.
-			listBoxAssemblies.DataSource = assemblies;
+			// A list of the Hashtable's entries is bound, as binding takes a list only.
+			listBoxAssemblies.DataSource = new ArrayList(assemblies);
 			// Key is the edition's Type and Value is its license string.
 			listBoxAssemblies.DisplayMember = "Key";
 			listBoxAssemblies.ValueMember = "Value";
 		}
 
 		private void buttonOk_Click(object sender, System.EventArgs e) {
+			this.DialogResult = DialogResult.OK;
 		}
 
 		private void listBoxAssemblies_SelectedIndexChanged(object sender, System.EventArgs e) {
@@ -142,7 +144,7 @@ namespace Talvalix.Genesis.LicenseManager
 		public Type Assembly {
 			get {
 				if (listBoxAssemblies.SelectedIndex != -1) {
-					return ((DictionaryEntry) listBoxAssemblies.SelectedItem).Value as Type;
+					return ((DictionaryEntry) listBoxAssemblies.SelectedItem).Key as Type;
 				}
 				return null;
 			}

@@ -173,7 +173,7 @@ namespace Talvalix.Genesis.LicenseManager
 
 					try {
 						// extract serial number
-						serial = choiceDialog.SerialNumber = LicenseStorage.extractFromLicense(EXTRACT.serial, license);
+						serial = choiceDialog.SerialNumber = LicenseStorage.extractFromLicense(EXTRACT.DESIGNTIME_SN, license);
 						state = ESell.ValidateSerialNumber(serial, eSellKeys.GetKey("PUBLISHERKEY"));
 					} catch (ManagerException) {
 					

@@ -293,7 +293,8 @@ namespace Talvalix.Genesis.NetRix.WebEditing.UserInterface.PropertyGrid
 																								   this.toolBarButtonStandard,
 																								   this.toolBarButtonDocument,
 																								   this.toolBarButton2,
-																								   this.toolBarButtonLocalized});
+																								   this.toolBarButtonLocalized,
+																								   this.toolBarButtonEvents});
 			toolBarPropertyGrid.ButtonSize = new System.Drawing.Size(20, 20);
 			toolBarPropertyGrid.Divider = false;
 			toolBarPropertyGrid.Dock = System.Windows.Forms.DockStyle.Top;
@@ -490,10 +491,9 @@ namespace Talvalix.Genesis.NetRix.WebEditing.UserInterface.PropertyGrid
 			// Extract flag
 			try
 			{
-				// An unknown country gives null from the Hashtable, which Convert turns into 0, so
-				// the result is just the offset and not the "us" flag. The catch covers only
-				// conversion failures.
-				n = Convert.ToInt32(FlagList[country]) + (int) s;
+				// An unknown country gives null from the Hashtable, which cannot be unboxed, so
+				// the catch below falls back to the "us" flag.
+				n = (int) FlagList[country] + (int) s;
 			}
 			catch
 			{

@@ -1,0 +1,48 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using System.Windows.Forms;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Answers the modal dialogs that the code under test opens on the test's thread: a timer hands
+/// each new dialog to the given answer, and records and confirms each message box.
+/// </summary>
+class Dialogs : IDisposable
+{
+	public ArrayList Messages = new ArrayList();
+	private ArrayList seen = new ArrayList();
+	private Timer timer = new Timer();
+
+	public Dialogs(Action<Form> answer)
+	{
+		this.timer.Interval = 50;
+		this.timer.Tick += delegate
+		{
+			foreach (Form form in new ArrayList(Application.OpenForms))
+			{
+				if (!form.Modal || this.seen.Contains(form))
+					continue;
+				this.seen.Add(form);
+				// Mono's message box keeps its text in this field.
+				FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+				if (text != null)
+				{
+					this.Messages.Add(text.GetValue(form));
+					form.DialogResult = DialogResult.OK;
+				}
+				else
+				{
+					answer(form);
+				}
+			}
+		};
+		this.timer.Start();
+	}
+
+	public void Dispose()
+	{
+		this.timer.Dispose();
+	}
+}
