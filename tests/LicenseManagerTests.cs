@@ -10,7 +10,7 @@ using lm::Talvalix.Genesis.NetRix.Licensing;
 
 public class LicenseManagerTests : IDisposable
 {
-	private Type edition = typeof(Talvalix.Genesis.NetRix.WebEditing.UserInterface.PropertyGrid.ToolBar);
+	private Type edition = typeof(Talvalix.Genesis.NetRix.HtmlEditor);
 
 	public void Dispose()
 	{
@@ -73,5 +73,31 @@ public class LicenseManagerTests : IDisposable
 		choice.Show();
 		choice.CancelButton.PerformClick();
 		Assert.Equal(Choice.ReturnType.quit, choice.ReturnValue);
+	}
+
+	[Theory]
+	[InlineData(null, "radioButtonPurchase", "Please request either a trial key or purchase a regular license.", "Could not complete product registration. Please try again later.")]
+	[InlineData("unreadable", "radioButtonTrial", "Either enter an existing serial number, purchase the component now, or request a free trial key.", "Could not complete product registration.")]
+	[InlineData(null, "radioButtonSerial", "Please request either a trial key or purchase a regular license.", "Serial number 3304403000-XXXX-XXXX-XXXX-XXXX-XXXX is not valid. (3)")]
+	public void ProcessLicensingActsOnTheChoice(string stored, string choice, string hint, string result)
+	{
+		if (stored != null)
+			Registry.CurrentUser.CreateSubKey("Software\\Talvalix\\NetRix Component").SetValue(this.edition.AssemblyQualifiedName, stored);
+		string shown = null;
+		using (Dialogs dialogs = new Dialogs(delegate(Form form)
+		{
+			Choice dialog = (Choice) form;
+			shown = Private.Get<Label>(dialog, "labelHint").Text;
+			Private.Get<RadioButton>(dialog, choice).Checked = true;
+			dialog.SerialNumber = "3304403000-XXXX-XXXX-XXXX-XXXX-XXXX";
+			dialog.AcceptButton.PerformClick();
+		}))
+		{
+			LicenseManager.ProcessLicensing();
+			Assert.Equal(new object[] {
+				"Found assembly 'Talvalix.NetRix.Professional.Editor', which requires to be licensed.\n\nPlease run License Manager to add, change or remove license.",
+				result }, dialogs.Messages.ToArray());
+		}
+		Assert.Equal(hint, shown);
 	}
 }

@@ -46,3 +46,34 @@ class Dialogs : IDisposable
 		this.timer.Dispose();
 	}
 }
+
+/// <summary>
+/// Reaches the private members of the programs' forms, as their own handlers do.
+/// </summary>
+static class Private
+{
+	private const BindingFlags ALL = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+
+	public static T Get<T>(object target, string field)
+	{
+		return (T) target.GetType().GetField(field, ALL).GetValue(target);
+	}
+
+	public static void Set(object target, string field, object value)
+	{
+		target.GetType().GetField(field, ALL).SetValue(target, value);
+	}
+
+	public static object Call(object target, string method, params object[] args)
+	{
+		return target.GetType().GetMethod(method, ALL).Invoke(target, args);
+	}
+
+	/// <summary>
+	/// The folder the tests were built into, beside the programs and their data.
+	/// </summary>
+	public static string Bin
+	{
+		get { return System.IO.Path.GetDirectoryName(new Uri(typeof(Private).Assembly.CodeBase).LocalPath); }
+	}
+}
