@@ -77,3 +77,32 @@ static class Private
 		get { return System.IO.Path.GetDirectoryName(new Uri(typeof(Private).Assembly.CodeBase).LocalPath); }
 	}
 }
+
+/// <summary>
+/// Works the editor's surface as its user does.
+/// </summary>
+static class Surface
+{
+	/// <summary>
+	/// Selects length characters of the surface from start, as a click or a drag does.
+	/// </summary>
+	public static void Click(Talvalix.Genesis.NetRix.HtmlEditor editor, int start, int length)
+	{
+		TextBox surface = (TextBox) editor.Controls[0];
+		surface.Select(start, length);
+		Private.Call(surface, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+	}
+
+	/// <summary>
+	/// Selects the given text of the surface.
+	/// </summary>
+	public static void Click(Talvalix.Genesis.NetRix.HtmlEditor editor, string text)
+	{
+		Click(editor, editor.InnerHtml.IndexOf(text), text.Length);
+	}
+
+	public static string Selected(Talvalix.Genesis.NetRix.HtmlEditor editor)
+	{
+		return ((TextBox) editor.Controls[0]).SelectedText;
+	}
+}

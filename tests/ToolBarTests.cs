@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -36,8 +35,7 @@ public class ToolBarTests
 
 	private void Click(ToolBarButton button)
 	{
-		typeof(System.Windows.Forms.ToolBar).GetMethod("OnButtonClick", BindingFlags.NonPublic | BindingFlags.Instance)
-			.Invoke(Bar, new object[] { new ToolBarButtonClickEventArgs(button) });
+		Private.Call(Bar, "OnButtonClick", new ToolBarButtonClickEventArgs(button));
 	}
 
 	private ToolBarButton Tagged(string tag)

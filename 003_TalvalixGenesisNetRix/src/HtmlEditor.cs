@@ -14,6 +14,7 @@ using System.Windows.Forms;
 using HtmlAgilityPack;
 using Talvalix.Genesis.NetRix.Events;
 using Talvalix.Genesis.NetRix.WebEditing.Elements;
+using Talvalix.Genesis.NetRix.WebEditing.Formatting;
 using Talvalix.Genesis.NetRix.WebEditing.Glyphs;
 
 namespace Talvalix.Genesis.NetRix
@@ -49,6 +50,9 @@ namespace Talvalix.Genesis.NetRix
 
 		private bool advancedMove, atomicSelection, bordersVisible = true, flatScrollBars, isFileBasedDocument, liveResize = true;
 		private GlyphVariant glyphVariant = GlyphVariant.Default;
+		private TextFormatting textFormatting;
+		private Selection selection;
+		private Document htmlDocument;
 
 		public event BeforeNavigateEventHandler BeforeNavigate;
 		public event BeforeLoadEventHandler BeforeLoad;
@@ -63,6 +67,9 @@ namespace Talvalix.Genesis.NetRix
 		public HtmlEditor()
 		{
 			InitializeComponent();
+			this.textFormatting = new TextFormatting(this);
+			this.selection = new Selection(this);
+			this.htmlDocument = new Document(this);
 			SetText("<html><body></body></html>", 0, 0);
 		}
 
@@ -210,6 +217,30 @@ namespace Talvalix.Genesis.NetRix
 		public IElement GetBodyElement()
 		{
 			return this.Body == null ? null : new Element(this, this.Body);
+		}
+
+		public TextFormatting TextFormatting
+		{
+			get { return this.textFormatting; }
+		}
+
+		public Selection Selection
+		{
+			get { return this.selection; }
+		}
+
+		public Document Document
+		{
+			get { return this.htmlDocument; }
+		}
+
+		/// <summary>
+		/// The document's HTML laid out one block element a line, indented by depth.
+		/// </summary>
+		public string GetFormattedHtml(HtmlFormatterOptions options)
+		{
+			Normalize();
+			return HtmlFormatter.Format(this.document.DocumentNode);
 		}
 
 		#endregion
@@ -422,9 +453,17 @@ namespace Talvalix.Genesis.NetRix
 				tag.Attributes.Remove(name);
 			else
 				tag.SetAttributeValue(name, value);
-			string html = tag.OuterHtml;
+			return new TextEdit(node.OuterStartIndex, InnerStart(node) - node.OuterStartIndex, StartTag(tag));
+		}
+
+		/// <summary>
+		/// The start tag of an element, as the parser writes it.
+		/// </summary>
+		internal static string StartTag(HtmlNode node)
+		{
+			string html = node.CloneNode(false).OuterHtml;
 			int close = html.LastIndexOf("</");
-			return new TextEdit(node.OuterStartIndex, InnerStart(node) - node.OuterStartIndex, close > 0 ? html.Substring(0, close) : html);
+			return close > 0 ? html.Substring(0, close) : html;
 		}
 
 		internal void SetAttribute(HtmlNode node, string name, string value)

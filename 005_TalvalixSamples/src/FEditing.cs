@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using AboutDll;
 
-using Talvalix.Samples.Formatting;
 using Talvalix.Genesis.NetRix;
 using Talvalix.Genesis.NetRix.Events;
 using System.IO;
@@ -94,7 +93,7 @@ namespace Talvalix.Samples
 					htmlEditor1.TextFormatting.SetAlignment(Alignment.Left);
 					break;
 				case "center":
-					htmlEditor1.TextFormatting.SetAlignment(Alignment.Centered);
+					htmlEditor1.TextFormatting.SetAlignment(Alignment.Center);
 					break;
 				case "right":
 					htmlEditor1.TextFormatting.SetAlignment(Alignment.Right);
@@ -244,6 +243,7 @@ namespace Talvalix.Samples
 			this.htmlEditor1.Name = "htmlEditor1";
 			this.htmlEditor1.Size = new System.Drawing.Size(528, 377);
 			this.htmlEditor1.TabIndex = 27;
+			this.htmlEditor1.HtmlElementChanged += new Talvalix.Genesis.NetRix.Events.HtmlElementChangedHandler(this.htmlEditor1_HtmlElementChanged);
 			// 
 			// mnu_showsrc
 			// 

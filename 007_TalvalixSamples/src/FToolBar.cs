@@ -7,7 +7,6 @@ using Talvalix.Genesis.NetRix.Events;
 using Talvalix.Genesis.NetRix.WebEditing;
 using Talvalix.Genesis.NetRix.WebEditing.Elements;
 
-using Talvalix.Samples.Formatting;
 namespace Talvalix.Samples
 {
 	/// <summary>
@@ -213,6 +212,7 @@ namespace Talvalix.Samples
 			this.htmlEditor1.Name = "htmlEditor1";
 			this.htmlEditor1.Size = new System.Drawing.Size(528, 377);
 			this.htmlEditor1.TabIndex = 27;
+			this.htmlEditor1.HtmlElementChanged += new Talvalix.Genesis.NetRix.Events.HtmlElementChangedHandler(this.htmlEditor1_HtmlElementChanged);
 			this.htmlEditor1.UpdateUI += new Talvalix.Genesis.NetRix.Events.UpdateUIHandler(this.htmlEditor1_UpdateUI);
 			this.htmlEditor1.HtmlKeyOperation += new Talvalix.Genesis.NetRix.Events.HtmlKeyEventHandler(this.htmlEditor1_HtmlKeyOperation);
 			// 
@@ -309,10 +309,10 @@ namespace Talvalix.Samples
 					case "U":
 						toolBarButtonU.Pushed = true;
 						break;
-					case "sup":
+					case "SUP":
 						toolBarButtonSup.Pushed = true;
 						break;
-					case "sub":
+					case "SUB":
 						toolBarButtonSub.Pushed = true;
 						break;
 
@@ -352,10 +352,10 @@ namespace Talvalix.Samples
 					case "U":
 						toolBarButtonU.Pushed = true;
 						break;
-					case "sup":
+					case "SUP":
 						toolBarButtonSup.Pushed = true;
 						break;
-					case "sub":
+					case "SUB":
 						toolBarButtonSub.Pushed = true;
 						break;
 
@@ -398,10 +398,10 @@ namespace Talvalix.Samples
 					case "U":
 						toolBarButtonU.Pushed = true;
 						break;
-					case "sup":
+					case "SUP":
 						toolBarButtonSup.Pushed = true;
 						break;
-					case "sub":
+					case "SUB":
 						toolBarButtonSub.Pushed = true;
 						break;
 
