@@ -13,6 +13,7 @@ using System.Text;
 using System.Windows.Forms;
 using HtmlAgilityPack;
 using Talvalix.Genesis.NetRix.Events;
+using Talvalix.Genesis.NetRix.WebEditing.Behaviors.TableDesigner;
 using Talvalix.Genesis.NetRix.WebEditing.Elements;
 using Talvalix.Genesis.NetRix.WebEditing.Formatting;
 using Talvalix.Genesis.NetRix.WebEditing.Glyphs;
@@ -47,12 +48,18 @@ namespace Talvalix.Genesis.NetRix
 		/// The path of the element at the caret that HtmlElementChanged last reported.
 		/// </summary>
 		private string currentPath;
+		/// <summary>
+		/// The table the caret is in, and the table designer's properties while it is active.
+		/// </summary>
+		private Element currentTable;
+		private TableDesignerProperties tableDesigner;
 
 		private bool advancedMove, atomicSelection, bordersVisible = true, flatScrollBars, isFileBasedDocument, liveResize = true;
 		private GlyphVariant glyphVariant = GlyphVariant.Default;
 		private TextFormatting textFormatting;
 		private Selection selection;
 		private Document htmlDocument;
+		private TableFormatter tableFormatter;
 
 		public event BeforeNavigateEventHandler BeforeNavigate;
 		public event BeforeLoadEventHandler BeforeLoad;
@@ -63,6 +70,8 @@ namespace Talvalix.Genesis.NetRix
 		public event HtmlMouseEventHandler HtmlMouseOperation;
 		public event HtmlElementChangedHandler HtmlElementChanged;
 		public event UpdateUIHandler UpdateUI;
+		public event TableEventHandler TableBecomesActive;
+		public event TableEventHandler TableBecomesInactive;
 
 		public HtmlEditor()
 		{
@@ -70,6 +79,7 @@ namespace Talvalix.Genesis.NetRix
 			this.textFormatting = new TextFormatting(this);
 			this.selection = new Selection(this);
 			this.htmlDocument = new Document(this);
+			this.tableFormatter = new TableFormatter(this);
 			SetText("<html><body></body></html>", 0, 0);
 		}
 
@@ -232,6 +242,24 @@ namespace Talvalix.Genesis.NetRix
 		public Document Document
 		{
 			get { return this.htmlDocument; }
+		}
+
+		public TableFormatter TableFormatter
+		{
+			get { return this.tableFormatter; }
+		}
+
+		/// <summary>
+		/// Switches the table designer on with the given properties.
+		/// </summary>
+		public void ActivateTableDesigner(TableDesignerProperties properties)
+		{
+			this.tableDesigner = properties;
+		}
+
+		public void DeactivateTableDesigner()
+		{
+			this.tableDesigner = null;
 		}
 
 		/// <summary>
@@ -441,6 +469,8 @@ namespace Talvalix.Genesis.NetRix
 				caretEnd = edit.Map(caretEnd, empty);
 			}
 			SetText(html, start < 0 ? caret : start, end < 0 ? caretEnd : end);
+			// Typing goes on in the editor after a command, also where a toolbar took the focus.
+			this.surface.Focus();
 		}
 
 		/// <summary>
@@ -453,6 +483,14 @@ namespace Talvalix.Genesis.NetRix
 				tag.Attributes.Remove(name);
 			else
 				tag.SetAttributeValue(name, value);
+			return StartTagEdit(node, tag);
+		}
+
+		/// <summary>
+		/// The edit that replaces an element's start tag with the start tag of another.
+		/// </summary>
+		internal static TextEdit StartTagEdit(HtmlNode node, HtmlNode tag)
+		{
 			return new TextEdit(node.OuterStartIndex, InnerStart(node) - node.OuterStartIndex, StartTag(tag));
 		}
 
@@ -520,6 +558,12 @@ namespace Talvalix.Genesis.NetRix
 			get { return new Element(this, ElementAt(this.CaretStart)); }
 		}
 
+		internal void SetCaret(int position)
+		{
+			this.surface.Select(position - this.bodyStart, 0);
+			CaretChanged();
+		}
+
 		private void CaretChanged()
 		{
 			HtmlNode node = ElementAt(this.CaretStart);
@@ -528,6 +572,17 @@ namespace Talvalix.Genesis.NetRix
 				this.currentPath = node.XPath;
 				if (this.HtmlElementChanged != null)
 					this.HtmlElementChanged(this, new HtmlElementChangedEventArgs(new Element(this, node)));
+			}
+			HtmlNode table = node;
+			while (table != null && table.Name != "table")
+				table = table.ParentNode;
+			if ((table == null ? null : table.XPath) != (this.currentTable == null ? null : this.currentTable.Node.XPath))
+			{
+				if (this.currentTable != null && this.TableBecomesInactive != null)
+					this.TableBecomesInactive(new TableEventArgs(this.currentTable));
+				this.currentTable = table == null ? null : new Element(this, table);
+				if (table != null && this.TableBecomesActive != null)
+					this.TableBecomesActive(new TableEventArgs(this.currentTable));
 			}
 			if (this.UpdateUI != null)
 				this.UpdateUI(this, EventArgs.Empty);
@@ -546,6 +601,8 @@ namespace Talvalix.Genesis.NetRix
 		private void surface_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			OnKeyDown(e);
+			if (e.KeyData == Keys.Tab && this.tableDesigner != null && this.tableDesigner.ProcessTABKey && this.tableFormatter.MoveToNextCell())
+				e.SuppressKeyPress = e.Handled = true;
 		}
 
 		private void surface_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)

@@ -214,6 +214,8 @@ namespace Talvalix.Samples
 			this.htmlEditor1.Name = "htmlEditor1";
 			this.htmlEditor1.Size = new System.Drawing.Size(520, 417);
 			this.htmlEditor1.TabIndex = 27;
+			this.htmlEditor1.TableBecomesActive += new Talvalix.Genesis.NetRix.WebEditing.Behaviors.TableDesigner.TableEventHandler(this.htmlEditor1_TableBecomesActive);
+			this.htmlEditor1.TableBecomesInactive += new Talvalix.Genesis.NetRix.WebEditing.Behaviors.TableDesigner.TableEventHandler(this.htmlEditor1_TableBecomesInactive);
 			// 
 			// FTables1
 			// 
