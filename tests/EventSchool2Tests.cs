@@ -19,7 +19,7 @@ public class EventSchool2Tests
 		HttpListener listener = new HttpListener();
 		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		listener.Start();
-		new Thread(delegate()
+		Thread server = new Thread(delegate()
 		{
 			HttpListenerContext context = listener.GetContext();
 			byte[] data = Encoding.UTF8.GetBytes(page);
@@ -27,7 +27,9 @@ public class EventSchool2Tests
 			context.Response.OutputStream.Write(data, 0, data.Length);
 			context.Response.Close();
 			listener.Stop();
-		}).Start();
+		});
+		server.IsBackground = true;
+		server.Start();
 		return "127.0.0.1:" + port;
 	}
 

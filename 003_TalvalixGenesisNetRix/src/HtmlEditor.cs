@@ -474,19 +474,6 @@ namespace Talvalix.Genesis.NetRix
 		}
 
 		/// <summary>
-		/// The edit that sets (or, for a null value, removes) an attribute in an element's start tag.
-		/// </summary>
-		internal static TextEdit AttributeEdit(HtmlNode node, string name, string value)
-		{
-			HtmlNode tag = node.CloneNode(false);
-			if (value == null)
-				tag.Attributes.Remove(name);
-			else
-				tag.SetAttributeValue(name, value);
-			return StartTagEdit(node, tag);
-		}
-
-		/// <summary>
 		/// The edit that replaces an element's start tag with the start tag of another.
 		/// </summary>
 		internal static TextEdit StartTagEdit(HtmlNode node, HtmlNode tag)
@@ -504,13 +491,18 @@ namespace Talvalix.Genesis.NetRix
 			return close > 0 ? html.Substring(0, close) : html;
 		}
 
+		/// <summary>
+		/// Sets an attribute in an element's start tag.
+		/// </summary>
 		internal void SetAttribute(HtmlNode node, string name, string value)
 		{
 			Normalize();
 			if (node.OwnerDocument != this.document)
 				node = this.document.DocumentNode.SelectSingleNode(node.XPath);
+			HtmlNode tag = node.CloneNode(false);
+			tag.SetAttributeValue(name, value);
 			ArrayList edits = new ArrayList();
-			edits.Add(AttributeEdit(node, name, value));
+			edits.Add(StartTagEdit(node, tag));
 			Apply(edits, -1, -1);
 		}
 

@@ -28,6 +28,16 @@ namespace Talvalix.Genesis.NetRix
 			return null;
 		}
 
+		/// <summary>
+		/// The grid of the table whose cell the caret is in; null when it is in none.
+		/// </summary>
+		private TableGrid GridAtCaret(out HtmlNode cell)
+		{
+			this.editor.Normalize();
+			cell = CellAt(this.editor.CaretStart);
+			return cell == null ? null : new TableGrid(TableOf(cell));
+		}
+
 		private static HtmlNode TableOf(HtmlNode cell)
 		{
 			while (cell.Name != "table")
@@ -60,11 +70,10 @@ namespace Talvalix.Genesis.NetRix
 		/// </summary>
 		public void InsertTableRow()
 		{
-			this.editor.Normalize();
-			HtmlNode cell = CellAt(this.editor.CaretStart);
-			if (cell == null)
+			HtmlNode cell;
+			TableGrid grid = GridAtCaret(out cell);
+			if (grid == null)
 				return;
-			TableGrid grid = new TableGrid(TableOf(cell));
 			int row = grid.Bottom(cell);
 			ArrayList edits = new ArrayList();
 			Hashtable done = new Hashtable();
@@ -90,11 +99,10 @@ namespace Talvalix.Genesis.NetRix
 		/// </summary>
 		public void InsertTableColumn()
 		{
-			this.editor.Normalize();
-			HtmlNode cell = CellAt(this.editor.CaretStart);
-			if (cell == null)
+			HtmlNode cell;
+			TableGrid grid = GridAtCaret(out cell);
+			if (grid == null)
 				return;
-			TableGrid grid = new TableGrid(TableOf(cell));
 			int column = grid.Right(cell);
 			ArrayList edits = new ArrayList();
 			Hashtable done = new Hashtable();
@@ -118,11 +126,10 @@ namespace Talvalix.Genesis.NetRix
 		/// </summary>
 		public void DeleteTableRow()
 		{
-			this.editor.Normalize();
-			HtmlNode cell = CellAt(this.editor.CaretStart);
-			if (cell == null)
+			HtmlNode cell;
+			TableGrid grid = GridAtCaret(out cell);
+			if (grid == null)
 				return;
-			TableGrid grid = new TableGrid(TableOf(cell));
 			int row = grid.Top(cell);
 			ArrayList edits = new ArrayList();
 			if (grid.Rows.Length == 1)
@@ -161,11 +168,10 @@ namespace Talvalix.Genesis.NetRix
 		/// </summary>
 		public void DeleteTableColumn()
 		{
-			this.editor.Normalize();
-			HtmlNode cell = CellAt(this.editor.CaretStart);
-			if (cell == null)
+			HtmlNode cell;
+			TableGrid grid = GridAtCaret(out cell);
+			if (grid == null)
 				return;
-			TableGrid grid = new TableGrid(TableOf(cell));
 			int column = grid.Left(cell);
 			ArrayList edits = new ArrayList();
 			Hashtable done = new Hashtable();
@@ -223,11 +229,10 @@ namespace Talvalix.Genesis.NetRix
 		/// </summary>
 		private void MergeWith(int down, int right)
 		{
-			this.editor.Normalize();
-			HtmlNode cell = CellAt(this.editor.CaretStart);
-			if (cell == null)
+			HtmlNode cell;
+			TableGrid grid = GridAtCaret(out cell);
+			if (grid == null)
 				return;
-			TableGrid grid = new TableGrid(TableOf(cell));
 			HtmlNode neighbour = grid.At(down > 0 ? grid.Bottom(cell) + 1 : grid.Top(cell) + down, right > 0 ? grid.Right(cell) + 1 : grid.Left(cell) + right);
 			if (neighbour != null)
 				Merge(grid, cell, neighbour);

@@ -33,18 +33,11 @@ namespace Talvalix.Genesis.NetRix.Events
 	/// <summary>
 	/// A resource the loaded page references, resolved against the page's address.
 	/// </summary>
-	public class BeforeResourceLoadEventArgs : EventArgs
+	public class BeforeResourceLoadEventArgs : BeforeNavigateEventArgs
 	{
-		private string url, urlEncoded;
-
-		public BeforeResourceLoadEventArgs(string url, string urlEncoded)
+		public BeforeResourceLoadEventArgs(string url, string urlEncoded) : base(url, urlEncoded)
 		{
-			this.url = url;
-			this.urlEncoded = urlEncoded;
 		}
-
-		public string Url { get { return this.url; } }
-		public string UrlEncoded { get { return this.urlEncoded; } }
 	}
 
 	/// <summary>
