@@ -7,7 +7,8 @@ using System.Windows.Forms;
 
 /// <summary>
 /// Answers the modal dialogs that the code under test opens on the test's thread: a timer hands
-/// each new dialog to the given answer, and records and confirms each message box.
+/// each new dialog to the given answer, and records and confirms each message box. A dialog that
+/// the answer left open is cancelled at the next tick, so that a test fails instead of hanging.
 /// </summary>
 class Dialogs : IDisposable
 {
@@ -22,8 +23,13 @@ class Dialogs : IDisposable
 		{
 			foreach (Form form in new ArrayList(Application.OpenForms))
 			{
-				if (!form.Modal || this.seen.Contains(form))
+				if (!form.Modal)
 					continue;
+				if (this.seen.Contains(form))
+				{
+					form.DialogResult = DialogResult.Cancel;
+					continue;
+				}
 				this.seen.Add(form);
 				// Mono's message box keeps its text in this field.
 				FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
