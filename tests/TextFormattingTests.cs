@@ -42,6 +42,17 @@ public class TextFormattingTests
 	}
 
 	[Fact]
+	public void TypedMarkupIsClosedBeforeACommandAndTheSelectionStaysOnItsText()
+	{
+		this.editor.LoadHtml("");
+		((System.Windows.Forms.TextBox) this.editor.Controls[0]).Text = "<p>one</b> <i>two three";
+		Surface.Click(this.editor, "two");
+		this.editor.TextFormatting.ToggleBold();
+		Assert.Equal("<p>one <i><b>two</b> three</i></p>", this.editor.InnerHtml);
+		Assert.Equal("two", Surface.Selected(this.editor));
+	}
+
+	[Fact]
 	public void AlignmentGoesOnTheNearestBlockOrANewParagraph()
 	{
 		this.editor.LoadHtml("<div><p>one <b>two</b></p></div>");
