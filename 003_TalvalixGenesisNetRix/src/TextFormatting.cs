@@ -56,7 +56,8 @@ namespace Talvalix.Genesis.NetRix
 			this.editor.Normalize();
 			string align = alignment.ToString().ToLower();
 			int start = this.editor.CaretStart, end = this.editor.CaretEnd;
-			for (HtmlNode node = this.editor.ElementAt(start); node != this.editor.Body; node = node.ParentNode)
+			HtmlNode body = this.editor.Body;
+			for (HtmlNode node = this.editor.ElementAt(start); node != body; node = node.ParentNode)
 			{
 				if (BLOCKS.IndexOf("|" + node.Name + "|") >= 0)
 				{
@@ -72,7 +73,8 @@ namespace Talvalix.Genesis.NetRix
 		private void Toggle(string tag, string alike)
 		{
 			this.editor.Normalize();
-			for (HtmlNode node = this.editor.ElementAt(this.editor.CaretStart); node != this.editor.Body; node = node.ParentNode)
+			HtmlNode body = this.editor.Body;
+			for (HtmlNode node = this.editor.ElementAt(this.editor.CaretStart); node != body; node = node.ParentNode)
 			{
 				if (node.Name == tag || node.Name == alike)
 				{
