@@ -22,7 +22,7 @@ public class EventSchool2Tests
 		Thread server = new Thread(delegate()
 		{
 			HttpListenerContext context = listener.GetContext();
-			byte[] data = Encoding.UTF8.GetBytes(page);
+			byte[] data = Encoding.GetEncoding(1252).GetBytes(page);
 			context.Response.ContentLength64 = data.Length;
 			context.Response.OutputStream.Write(data, 0, data.Length);
 			context.Response.Close();
@@ -36,7 +36,7 @@ public class EventSchool2Tests
 	[Fact]
 	public void GoLogsTheLoadEventsInOrder()
 	{
-		string host = Serve("<html><head><link rel=stylesheet href='style.css'></head><body><img src='/img/pic.png'></body></html>");
+		string host = Serve("<html><head><meta http-equiv='Content-Type' content='text/html; charset=windows-1252'><link rel=stylesheet href='style.css'></head><body><img src='/img/pic.png'>café</body></html>");
 		FEventSchool2 form = new FEventSchool2();
 		form.Show();
 		Private.Get<TextBox>(form, "textBox1").Text = host + "/page.html";
@@ -44,10 +44,11 @@ public class EventSchool2Tests
 		string url = "http://" + host + "/page.html";
 		Assert.Equal(new object[] {
 			"Before navigate " + url + " " + url,
-			"Before load " + url + " utf-8",
+			"Before load " + url + " " + Encoding.GetEncoding(1252).WebName,
 			"Before resource load http://" + host + "/style.css http://" + host + "/style.css",
 			"Before resource load http://" + host + "/img/pic.png http://" + host + "/img/pic.png",
-			"After load " + url + " utf-8" }, new System.Collections.ArrayList(Private.Get<ListBox>(form, "listBox1").Items).ToArray());
+			"After load " + url + " " + Encoding.GetEncoding(1252).WebName }, new System.Collections.ArrayList(Private.Get<ListBox>(form, "listBox1").Items).ToArray());
+		Assert.EndsWith("café", Private.Get<Talvalix.Genesis.NetRix.HtmlEditor>(form, "htmlEditor1").InnerHtml);
 	}
 
 	[Fact]

@@ -48,7 +48,7 @@ public class SamplesTests
 		Press(form, "B");
 		Assert.Equal("B ", Pushed(form));
 		Press(form, "center");
-		Assert.EndsWith("<p align=\"center\"><b>plain</b></p>", editor.InnerHtml);
+		Assert.Equal("<p align=\"center\">" + html + " <b>plain</b></p>", editor.InnerHtml);
 		Assert.Equal("plain", Surface.Selected(editor));
 	}
 

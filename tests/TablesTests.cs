@@ -17,7 +17,8 @@ public class TablesTests
 	{
 		this.editor.LoadHtml(html);
 		Surface.Click(this.editor, this.editor.InnerHtml.IndexOf(caret + "<"), 0);
-		Private.Call(this.editor.TableFormatter, command);
+		foreach (string each in command.Split(' '))
+			Private.Call(this.editor.TableFormatter, each);
 		return this.editor.InnerHtml;
 	}
 
@@ -30,6 +31,8 @@ public class TablesTests
 	[InlineData(SPANNING_ROWS, "c", "DeleteTableRow", "<table><tr><td>a</td><td>b</td></tr></table>")]
 	[InlineData(SPANNING_COLUMNS, "c", "DeleteTableColumn", "<table><tr><td>a</td></tr><tr><td>b</td></tr></table>")]
 	[InlineData("x<table><tr><td>a</td></tr></table>", "a", "DeleteTableRow", "x")]
+	[InlineData("<table><tr><td>a</td><td>b</td><td>c</td></tr><tr><td>d</td><td>e</td><td>f</td></tr><tr><td>g</td><td>h</td><td>i</td></tr></table>", "e",
+		"DeleteTableRow DeleteTableRow DeleteTableColumn DeleteTableColumn", "<table><tr><td>a</td></tr></table>")]
 	public void RowAndColumnEditsWorkOnTheGrid(string html, string caret, string command, string result)
 	{
 		Assert.Equal(result, Edit(html, caret, command));

@@ -24,10 +24,13 @@ public class TextFormattingTests
 		Private.Call(this.editor.TextFormatting, toggle);
 		Assert.Equal("<p>one two</p>", this.editor.InnerHtml);
 		Assert.Equal("two", Surface.Selected(this.editor));
-		this.editor.LoadHtml("<p><" + alike + ">one <span>two</span></" + alike + "></p>");
-		Surface.Click(this.editor, "tw");
+		this.editor.LoadHtml("<p><" + alike + ">one <span>two</span> three</" + alike + "></p>");
+		Surface.Click(this.editor, "two");
 		Private.Call(this.editor.TextFormatting, toggle);
-		Assert.Equal("<p>one <span>two</span></p>", this.editor.InnerHtml);
+		Assert.Equal("<p><" + alike + ">one </" + alike + "><span>two</span><" + alike + "> three</" + alike + "></p>", this.editor.InnerHtml);
+		Surface.Click(this.editor, 1, 0);
+		Private.Call(this.editor.TextFormatting, toggle);
+		Assert.StartsWith("<p><" + tag + "></" + tag + "><" + alike + ">one ", this.editor.InnerHtml);
 	}
 
 	[Fact]
@@ -63,8 +66,16 @@ public class TextFormattingTests
 		this.editor.LoadHtml("one <b>two</b>");
 		Surface.Click(this.editor, "tw");
 		this.editor.TextFormatting.SetAlignment(Alignment.Center);
-		Assert.Equal("one <p align=\"center\"><b>two</b></p>", this.editor.InnerHtml);
+		Assert.Equal("<p align=\"center\">one <b>two</b></p>", this.editor.InnerHtml);
 		Assert.Equal("tw", Surface.Selected(this.editor));
+		this.editor.LoadHtml("a<br>Hello world<div>b</div>");
+		Surface.Click(this.editor, this.editor.InnerHtml.IndexOf("rld"), 0);
+		this.editor.TextFormatting.SetAlignment(Alignment.Center);
+		Assert.Equal("a<br><p align=\"center\">Hello world</p><div>b</div>", this.editor.InnerHtml);
+		this.editor.LoadHtml("<p>one</p>two<br>three");
+		Surface.Click(this.editor, "ne</p>tw");
+		this.editor.TextFormatting.SetAlignment(Alignment.Left);
+		Assert.Equal("<p align=\"left\">one</p><p align=\"left\">two</p><br>three", this.editor.InnerHtml);
 	}
 
 	[Fact]
@@ -83,8 +94,8 @@ public class TextFormattingTests
 	[Fact]
 	public void FormattedHtmlPutsEachBlockOnAnIndentedLine()
 	{
-		this.editor.LoadHtml("<div><p>a\n <b>b</b></p><p>c</p>d<br>e</div>");
-		Assert.Equal("<html>\n  <body>\n    <div>\n      <p>a <b>b</b></p>\n      <p>c</p>\n      d<br>e\n    </div>\n  </body>\n</html>",
+		this.editor.LoadHtml("<div><p>a\n <b>b</b></p><p>c</p>d<br>e<pre>a\n   b</pre></div>");
+		Assert.Equal("<html>\n  <body>\n    <div>\n      <p>a <b>b</b></p>\n      <p>c</p>\n      d<br>e\n      <pre>a\n   b</pre>\n    </div>\n  </body>\n</html>",
 			this.editor.GetFormattedHtml(new HtmlFormatterOptions()));
 	}
 }

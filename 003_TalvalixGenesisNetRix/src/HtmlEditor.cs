@@ -298,6 +298,9 @@ namespace Talvalix.Genesis.NetRix
 			{
 				byte[] data = address.IsFile ? File.ReadAllBytes(address.LocalPath) : new WebClient().DownloadData(address);
 				page.Load(new MemoryStream(data), true);
+				// A page that declares its charset is read in it.
+				if (page.DeclaredEncoding != null)
+					page.Load(new MemoryStream(data), page.DeclaredEncoding);
 			}
 			catch (Exception e)
 			{
@@ -444,12 +447,13 @@ namespace Talvalix.Genesis.NetRix
 
 		/// <summary>
 		/// Brings markup that was typed into the parser's own form, so that the positions of the
-		/// document hold for an edit.
+		/// document hold for an edit, and moves a selection end that lies inside a tag out of it.
 		/// </summary>
 		internal void Normalize()
 		{
-			if (Regenerate(this.text) != this.text)
-				SetText(this.text, this.CaretStart, this.CaretEnd);
+			int start = OutOfTag(this.text, this.CaretStart), end = Math.Max(start, OutOfTag(this.text, this.CaretEnd));
+			if (Regenerate(this.text) != this.text || start != this.CaretStart || end != this.CaretEnd)
+				SetText(this.text, start, end);
 		}
 
 		/// <summary>

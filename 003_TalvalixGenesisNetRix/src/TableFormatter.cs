@@ -160,6 +160,7 @@ namespace Talvalix.Genesis.NetRix
 				edits.Add(new TextEdit(point, 0, (string) moved[point]));
 			edits.Add(Remove(grid.Rows[row]));
 			this.editor.Apply(edits, -1, -1);
+			CaretToCell(TableOf(cell).OuterStartIndex, row, grid.Left(cell));
 		}
 
 		/// <summary>
@@ -189,6 +190,20 @@ namespace Talvalix.Genesis.NetRix
 			if (grid.Width == 1)
 				edits.Add(Remove(TableOf(cell)));
 			this.editor.Apply(edits, -1, -1);
+			if (grid.Width > 1)
+				CaretToCell(TableOf(cell).OuterStartIndex, grid.Top(cell), column);
+		}
+
+		/// <summary>
+		/// Puts the caret into the cell at the place of the grid of the table that starts at the
+		/// position, or into the last row's or column's when the place lies past it.
+		/// </summary>
+		private void CaretToCell(int table, int row, int column)
+		{
+			TableGrid grid = new TableGrid(this.editor.ElementAt(table + 1));
+			HtmlNode cell = grid.At(Math.Min(row, grid.Rows.Length - 1), Math.Min(column, grid.Width - 1));
+			if (cell != null)
+				this.editor.SetCaret(HtmlEditor.InnerStart(cell));
 		}
 
 		/// <summary>

@@ -4,7 +4,8 @@ namespace Talvalix.Genesis.NetRix
 {
 	/// <summary>
 	/// One replacement in the editor's markup: Length characters at Start become Text. Sorts with
-	/// the last edit first, so that a list is applied from the end without moving what follows.
+	/// the last edit first, so that a list is applied from the end without moving what follows, and
+	/// of two at one place the longer first, so that an insertion there goes before what is replaced.
 	/// </summary>
 	internal class TextEdit : IComparable
 	{
@@ -21,7 +22,8 @@ namespace Talvalix.Genesis.NetRix
 
 		public int CompareTo(object other)
 		{
-			return ((TextEdit) other).Start.CompareTo(this.Start);
+			int order = ((TextEdit) other).Start.CompareTo(this.Start);
+			return order != 0 ? order : ((TextEdit) other).Length.CompareTo(this.Length);
 		}
 
 		/// <summary>

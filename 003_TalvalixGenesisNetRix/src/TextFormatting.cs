@@ -1,11 +1,12 @@
 using System.Collections;
 using HtmlAgilityPack;
+using Talvalix.Genesis.NetRix.WebEditing.Formatting;
 
 namespace Talvalix.Genesis.NetRix
 {
 	/// <summary>
-	/// Formats the selected text. A toggle removes its format where the element at the caret or
-	/// one of its ancestors gives it, keeping the content; otherwise it wraps the selection in its
+	/// Formats the selected text. A toggle removes its format from the selection where the element
+	/// at the caret or one of its ancestors gives it; otherwise it wraps the selection in its
 	/// element, or puts an empty one at the caret with the caret inside.
 	/// </summary>
 	public class TextFormatting
@@ -48,26 +49,112 @@ namespace Talvalix.Genesis.NetRix
 		}
 
 		/// <summary>
-		/// Sets the alignment of the nearest block around the caret, or wraps the selection, with
-		/// the inline elements around it, in a paragraph with it when there is none.
+		/// Sets the alignment of the nearest block around the caret, or puts the line around it,
+		/// the inline content between the nearest block boundaries or line breaks, in a paragraph
+		/// with it when there is none; a selection sets it on each block or line it covers.
 		/// </summary>
 		public void SetAlignment(Alignment alignment)
 		{
 			this.editor.Normalize();
 			string align = alignment.ToString().ToLower();
 			int start = this.editor.CaretStart, end = this.editor.CaretEnd;
-			HtmlNode body = this.editor.Body;
-			for (HtmlNode node = this.editor.ElementAt(start); node != body; node = node.ParentNode)
+			ArrayList positions = new ArrayList();
+			positions.Add(start);
+			HtmlNodeCollection texts = this.editor.Body.SelectNodes(".//text()");
+			for (int i = 0; texts != null && i < texts.Count; i++)
+				if (start < texts[i].OuterStartIndex && texts[i].OuterStartIndex < end && texts[i].InnerText.Trim().Length > 0)
+					positions.Add(texts[i].OuterStartIndex);
+			ArrayList edits = new ArrayList();
+			Hashtable done = new Hashtable();
+			bool line = false;
+			foreach (int position in positions)
 			{
-				if (BLOCKS.IndexOf("|" + node.Name + "|") >= 0)
+				HtmlNode node = this.editor.ElementAt(position), body = this.editor.Body;
+				while (node != body && BLOCKS.IndexOf("|" + node.Name + "|") < 0)
+					node = node.ParentNode;
+				if (node != body)
 				{
-					this.editor.SetAttribute(node, "align", align);
-					return;
+					if (!done.Contains(node))
+					{
+						HtmlNode tag = node.CloneNode(false);
+						tag.SetAttributeValue("align", align);
+						edits.Add(HtmlEditor.StartTagEdit(node, tag));
+					}
+					done[node] = node;
+					continue;
 				}
-				start = System.Math.Min(start, node.OuterStartIndex);
-				end = System.Math.Max(end, HtmlEditor.OuterEnd(node));
+				// The line lies among the children of the nearest element around the position
+				// that is not inline.
+				for (node = this.editor.ElementAt(position); node != body && HtmlFormatter.IsInline(node); node = node.ParentNode)
+					;
+				int from = HtmlEditor.InnerStart(node), to = HtmlEditor.InnerEnd(node);
+				foreach (HtmlNode child in node.ChildNodes)
+				{
+					if (HtmlFormatter.IsInline(child) && child.Name != "br")
+						continue;
+					if (child.OuterStartIndex >= position)
+					{
+						to = child.OuterStartIndex;
+						break;
+					}
+					from = HtmlEditor.OuterEnd(child);
+				}
+				if (!done.Contains(from))
+				{
+					edits.Add(new TextEdit(from, 0, "<p align=\"" + align + "\">"));
+					edits.Add(new TextEdit(to, 0, "</p>"));
+				}
+				done[from] = from;
+				line = true;
 			}
-			Wrap("<p align=\"" + align + "\">", "</p>", start, end);
+			// An empty selection stays in the new paragraph, also at the end of its line.
+			int caret = line && start == end ? start + ("<p align=\"" + align + "\">").Length : -1;
+			this.editor.Apply(edits, caret, caret);
+		}
+
+		/// <summary>
+		/// Removes the format from the selected part of the element that gives it: the element is
+		/// closed before the selection and opened again after it, with the elements inside it that
+		/// the selection starts or ends in; a part left empty loses its tag instead.
+		/// </summary>
+		private void Split(HtmlNode node, int start, int end)
+		{
+			end = System.Math.Min(end, HtmlEditor.InnerEnd(node));
+			int caret = start, caretEnd = end;
+			for (HtmlNode at = this.editor.ElementAt(start); at != node && start == HtmlEditor.InnerStart(at); at = this.editor.ElementAt(start))
+				start = at.OuterStartIndex;
+			for (HtmlNode at = this.editor.ElementAt(end); at != node && end == HtmlEditor.InnerEnd(at); at = this.editor.ElementAt(end))
+				end = HtmlEditor.OuterEnd(at);
+			string before = Reopen(node, start, "</" + node.OriginalName + ">"), after = Reopen(node, end, HtmlEditor.StartTag(node));
+			int from = start, to = end;
+			if (start == HtmlEditor.InnerStart(node))
+			{
+				from = node.OuterStartIndex;
+				before = "";
+			}
+			if (end == HtmlEditor.InnerEnd(node))
+			{
+				to = HtmlEditor.OuterEnd(node);
+				after = "";
+			}
+			ArrayList edits = new ArrayList();
+			edits.Add(new TextEdit(from, to - from, before + this.editor.Markup.Substring(start, end - start) + after));
+			this.editor.Apply(edits, from + before.Length + caret - start, from + before.Length + caretEnd - start);
+		}
+
+		/// <summary>
+		/// The markup that closes the elements inside node that hold the position, innermost
+		/// first, then middle, then opens them again.
+		/// </summary>
+		private string Reopen(HtmlNode node, int position, string middle)
+		{
+			string close = "", open = "";
+			for (HtmlNode at = this.editor.ElementAt(position); at != node; at = at.ParentNode)
+			{
+				close += "</" + at.OriginalName + ">";
+				open = HtmlEditor.StartTag(at) + open;
+			}
+			return close + middle + open;
 		}
 
 		private void Toggle(string tag, string alike)
@@ -78,10 +165,7 @@ namespace Talvalix.Genesis.NetRix
 			{
 				if (node.Name == tag || node.Name == alike)
 				{
-					ArrayList edits = new ArrayList();
-					edits.Add(new TextEdit(HtmlEditor.InnerEnd(node), HtmlEditor.OuterEnd(node) - HtmlEditor.InnerEnd(node), ""));
-					edits.Add(new TextEdit(node.OuterStartIndex, HtmlEditor.InnerStart(node) - node.OuterStartIndex, ""));
-					this.editor.Apply(edits, -1, -1);
+					Split(node, this.editor.CaretStart, this.editor.CaretEnd);
 					return;
 				}
 			}

@@ -10,6 +10,10 @@ namespace Talvalix.Genesis.NetRix.WebEditing.Formatting
 	/// </summary>
 	internal class HtmlFormatter
 	{
+		/// <summary>
+		/// The elements whose text is shown as it is.
+		/// </summary>
+		private const string RAW = "|pre|textarea|script|style|";
 		private const string INLINE = "|a|abbr|acronym|b|big|br|cite|code|dfn|em|font|i|img|input|kbd|label|q|s|samp|select|small|span|strike|strong|sub|sup|textarea|tt|u|var|";
 
 		internal static string Format(HtmlNode document)
@@ -19,7 +23,7 @@ namespace Talvalix.Genesis.NetRix.WebEditing.Formatting
 			return html.ToString().TrimStart('\n');
 		}
 
-		private static bool IsInline(HtmlNode node)
+		internal static bool IsInline(HtmlNode node)
 		{
 			return node.NodeType != HtmlNodeType.Element || INLINE.IndexOf("|" + node.Name + "|") >= 0;
 		}
@@ -31,7 +35,7 @@ namespace Talvalix.Genesis.NetRix.WebEditing.Formatting
 			{
 				if (IsInline(node))
 				{
-					string inline = Regex.Replace(node.OuterHtml, "\\s+", " ");
+					string inline = RAW.IndexOf("|" + node.Name + "|") >= 0 ? node.OuterHtml : Regex.Replace(node.OuterHtml, "\\s+", " ");
 					if (!inLine)
 						inline = inline.TrimStart();
 					if (inline.Length == 0)
@@ -51,6 +55,8 @@ namespace Talvalix.Genesis.NetRix.WebEditing.Formatting
 					Format(node, indent + "  ", html);
 					html.Append("\n" + indent);
 				}
+				else if (RAW.IndexOf("|" + node.Name + "|") >= 0)
+					html.Append(node.InnerHtml);
 				else
 					html.Append(Regex.Replace(node.InnerHtml, "\\s+", " ").Trim());
 				if (!HtmlNode.IsEmptyElement(node.Name))
