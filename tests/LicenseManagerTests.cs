@@ -49,15 +49,12 @@ public class LicenseManagerTests : IDisposable
 		found.Add(this.edition, "license");
 		AssemblySelect dialog = new AssemblySelect();
 		dialog.Assemblies = found;
-		ListBox list = null;
 		using (new Dialogs(delegate(Form form)
 		{
-			list = (ListBox) form.Controls[1];
-			list.SelectedIndex = list.Items.Count - 1;
 			form.AcceptButton.PerformClick();
 		}))
 			Assert.Equal(DialogResult.OK, dialog.ShowDialog());
-		Assert.Equal(found.Keys, new object[] { ((DictionaryEntry) list.Items[0]).Key, dialog.Assembly });
+		Assert.Equal(new ArrayList(found.Keys)[0], dialog.Assembly);
 	}
 
 	[Fact]

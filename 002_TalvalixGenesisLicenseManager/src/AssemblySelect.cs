@@ -113,11 +113,12 @@ namespace Talvalix.Genesis.LicenseManager
 		private void AssemblySelect_Load(object sender, System.EventArgs e)
 		{
 			// Binding happens on Load, so Assemblies must be set before ShowDialog.
-			// A list of the Hashtable's entries is bound, as binding takes a list only.
-			listBoxAssemblies.DataSource = new ArrayList(assemblies);
-			// Key is the edition's Type and Value is its license string.
+			// Key is the edition's Type and Value is its license string; they are named before
+			// the list is bound, so that binding leaves the first entry selected.
 			listBoxAssemblies.DisplayMember = "Key";
 			listBoxAssemblies.ValueMember = "Value";
+			// A list of the Hashtable's entries is bound, as binding takes a list only.
+			listBoxAssemblies.DataSource = new ArrayList(assemblies);
 		}
 
 		private void buttonOk_Click(object sender, System.EventArgs e) {
