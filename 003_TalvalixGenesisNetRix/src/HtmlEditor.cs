@@ -503,11 +503,19 @@ namespace Talvalix.Genesis.NetRix
 			Normalize();
 			if (node.OwnerDocument != this.document)
 				node = this.document.DocumentNode.SelectSingleNode(node.XPath);
+			ArrayList edits = new ArrayList();
+			edits.Add(AttributeEdit(node, name, value));
+			Apply(edits, -1, -1);
+		}
+
+		/// <summary>
+		/// The edit that sets an attribute in an element's start tag.
+		/// </summary>
+		internal static TextEdit AttributeEdit(HtmlNode node, string name, string value)
+		{
 			HtmlNode tag = node.CloneNode(false);
 			tag.SetAttributeValue(name, value);
-			ArrayList edits = new ArrayList();
-			edits.Add(StartTagEdit(node, tag));
-			Apply(edits, -1, -1);
+			return StartTagEdit(node, tag);
 		}
 
 		/// <summary>

@@ -56,11 +56,12 @@ namespace Talvalix.Genesis.NetRix
 		public void SetAlignment(Alignment alignment)
 		{
 			this.editor.Normalize();
-			string align = alignment.ToString().ToLower();
+			string align = alignment.ToString().ToLower(), open = "<p align=\"" + align + "\">";
 			int start = this.editor.CaretStart, end = this.editor.CaretEnd;
 			ArrayList positions = new ArrayList();
 			positions.Add(start);
-			HtmlNodeCollection texts = this.editor.Body.SelectNodes(".//text()");
+			HtmlNode body = this.editor.Body;
+			HtmlNodeCollection texts = body.SelectNodes(".//text()");
 			for (int i = 0; texts != null && i < texts.Count; i++)
 				if (start < texts[i].OuterStartIndex && texts[i].OuterStartIndex < end && texts[i].InnerText.Trim().Length > 0)
 					positions.Add(texts[i].OuterStartIndex);
@@ -69,23 +70,19 @@ namespace Talvalix.Genesis.NetRix
 			bool line = false;
 			foreach (int position in positions)
 			{
-				HtmlNode node = this.editor.ElementAt(position), body = this.editor.Body;
+				HtmlNode at = this.editor.ElementAt(position), node = at;
 				while (node != body && BLOCKS.IndexOf("|" + node.Name + "|") < 0)
 					node = node.ParentNode;
 				if (node != body)
 				{
 					if (!done.Contains(node))
-					{
-						HtmlNode tag = node.CloneNode(false);
-						tag.SetAttributeValue("align", align);
-						edits.Add(HtmlEditor.StartTagEdit(node, tag));
-					}
+						edits.Add(HtmlEditor.AttributeEdit(node, "align", align));
 					done[node] = node;
 					continue;
 				}
 				// The line lies among the children of the nearest element around the position
 				// that is not inline.
-				for (node = this.editor.ElementAt(position); node != body && HtmlFormatter.IsInline(node); node = node.ParentNode)
+				for (node = at; node != body && HtmlFormatter.IsInline(node); node = node.ParentNode)
 					;
 				int from = HtmlEditor.InnerStart(node), to = HtmlEditor.InnerEnd(node);
 				foreach (HtmlNode child in node.ChildNodes)
@@ -101,14 +98,14 @@ namespace Talvalix.Genesis.NetRix
 				}
 				if (!done.Contains(from))
 				{
-					edits.Add(new TextEdit(from, 0, "<p align=\"" + align + "\">"));
+					edits.Add(new TextEdit(from, 0, open));
 					edits.Add(new TextEdit(to, 0, "</p>"));
 				}
 				done[from] = from;
 				line = true;
 			}
 			// An empty selection stays in the new paragraph, also at the end of its line.
-			int caret = line && start == end ? start + ("<p align=\"" + align + "\">").Length : -1;
+			int caret = line && start == end ? start + open.Length : -1;
 			this.editor.Apply(edits, caret, caret);
 		}
 

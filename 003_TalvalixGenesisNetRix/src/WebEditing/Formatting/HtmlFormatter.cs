@@ -28,6 +28,11 @@ namespace Talvalix.Genesis.NetRix.WebEditing.Formatting
 			return node.NodeType != HtmlNodeType.Element || INLINE.IndexOf("|" + node.Name + "|") >= 0;
 		}
 
+		private static bool IsRaw(HtmlNode node)
+		{
+			return RAW.IndexOf("|" + node.Name + "|") >= 0;
+		}
+
 		private static void Format(HtmlNode parent, string indent, StringBuilder html)
 		{
 			bool inLine = false;
@@ -35,7 +40,7 @@ namespace Talvalix.Genesis.NetRix.WebEditing.Formatting
 			{
 				if (IsInline(node))
 				{
-					string inline = RAW.IndexOf("|" + node.Name + "|") >= 0 ? node.OuterHtml : Regex.Replace(node.OuterHtml, "\\s+", " ");
+					string inline = IsRaw(node) ? node.OuterHtml : Regex.Replace(node.OuterHtml, "\\s+", " ");
 					if (!inLine)
 						inline = inline.TrimStart();
 					if (inline.Length == 0)
@@ -55,7 +60,7 @@ namespace Talvalix.Genesis.NetRix.WebEditing.Formatting
 					Format(node, indent + "  ", html);
 					html.Append("\n" + indent);
 				}
-				else if (RAW.IndexOf("|" + node.Name + "|") >= 0)
+				else if (IsRaw(node))
 					html.Append(node.InnerHtml);
 				else
 					html.Append(Regex.Replace(node.InnerHtml, "\\s+", " ").Trim());
