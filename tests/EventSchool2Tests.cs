@@ -51,15 +51,17 @@ public class EventSchool2Tests
 		Assert.EndsWith("café", Private.Get<Talvalix.Genesis.NetRix.HtmlEditor>(form, "htmlEditor1").InnerHtml);
 	}
 
-	[Fact]
-	public void AnAddressThatCannotBeFetchedShowsTheError()
+	[Theory]
+	[InlineData("127.0.0.1:1/page.html", "http://127.0.0.1:1/page.html")]
+	[InlineData("https://127.0.0.1:1/page.html", "https://127.0.0.1:1/page.html")]
+	public void AnAddressThatCannotBeFetchedShowsTheError(string typed, string url)
 	{
 		FEventSchool2 form = new FEventSchool2();
 		form.Show();
-		Private.Get<TextBox>(form, "textBox1").Text = "127.0.0.1:1/page.html";
+		Private.Get<TextBox>(form, "textBox1").Text = typed;
 		Private.Get<Button>(form, "button1").PerformClick();
 		Talvalix.Genesis.NetRix.HtmlEditor editor = Private.Get<Talvalix.Genesis.NetRix.HtmlEditor>(form, "htmlEditor1");
-		Assert.StartsWith("<h3>The page cannot be displayed</h3><p>http://127.0.0.1:1/page.html</p>", editor.InnerHtml);
+		Assert.StartsWith("<h3>The page cannot be displayed</h3><p>" + url + "</p>", editor.InnerHtml);
 		Assert.Equal(3, Private.Get<ListBox>(form, "listBox1").Items.Count);
 	}
 }

@@ -275,7 +275,7 @@ namespace EventSchool2
 
 		private void button1_Click(object sender, System.EventArgs e)
 		{
-			if(! textBox1.Text.StartsWith("http://")) textBox1.Text = "http://" + textBox1.Text;
+			if(! textBox1.Text.StartsWith("http://") && ! textBox1.Text.StartsWith("https://")) textBox1.Text = "http://" + textBox1.Text;
 			htmlEditor1.LoadUrl(textBox1.Text);
 		}
 
@@ -283,6 +283,7 @@ namespace EventSchool2
 		{
 			AboutDll.Fabout doIt = new AboutDll.Fabout();
 			doIt.ShowDialog();
+			doIt.Dispose();
 			
 		}
 
