@@ -326,6 +326,7 @@ namespace Talvalix.Samples
 			// ShowDialog is modal and blocks this handler until the about box closes.
 			Fabout aboutBox1=new Fabout();
 			aboutBox1.ShowDialog();
+			aboutBox1.Dispose();
 		}
 /* Code-snippet: end of this Code-snippet */
 

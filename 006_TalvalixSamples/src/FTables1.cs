@@ -307,6 +307,7 @@ namespace Talvalix.Samples
 					AboutDll.Fabout f = new AboutDll.Fabout();
 					// The about box is modal and blocks this window until it closes.
 					f.ShowDialog();
+					f.Dispose();
 					break;
 				}
 			}
@@ -338,6 +339,7 @@ namespace Talvalix.Samples
 		{
 			AboutDll.Fabout f = new AboutDll.Fabout();
 			f.ShowDialog();
+			f.Dispose();
 		}
 
 		private void menuItem2_Click(object sender, System.EventArgs e)

@@ -367,6 +367,7 @@ namespace Talvalix.Samples
 		{
 			AboutDll.Fabout f = new AboutDll.Fabout();
 			f.ShowDialog();		
+			f.Dispose();
 		}
 
 		private void htmlEditor1_HtmlKeyOperation(object sender, Talvalix.Genesis.NetRix.Events.HtmlKeyEventArgs e)
