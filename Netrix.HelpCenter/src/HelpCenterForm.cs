@@ -313,13 +313,11 @@ namespace Netrix.HelpCenter
             xmlDocument = new XmlDocument();
             // External references in the help file are not fetched while it loads.
             xmlDocument.XmlResolver = null;
-            string startupPath = Path.GetDirectoryName(Application.ExecutablePath);
-            xmlDocument.Load(Path.Combine(startupPath, "netrixHelp.xml"));
+            xmlDocument.Load(Path.Combine(path, "netrixHelp.xml"));
             this.LoadTreeByTagName("//Base[@Name='Name']", "Name");
-            // Buttons[0] is Task and Buttons[1] is Name, in the order they were added to the
-            // toolbar; together they act as a pair of radio buttons.
-            toolBar.Buttons[0].Pushed = false;
-            toolBar.Buttons[1].Pushed = true;
+            // The Task and Name buttons act as a pair of radio buttons.
+            taskToolBarButton.Pushed = false;
+            nameToolBarButton.Pushed = true;
             // The handler is attached before the first LoadHtml call, so that the initial load
             // also raises it.
             this.htmlEditor1.ReadyStateComplete += new EventHandler(htmlEditor1_ReadyStateComplete);
@@ -330,12 +328,12 @@ namespace Netrix.HelpCenter
         /// Rebuilds the tree from scratch under one root whose Tag is null, so selecting that root
         /// shows the welcome page. If no element matches the XPath, only the root is shown.
         /// </summary>
-        private void LoadTreeByTagName(string tagName, string task)
+        private void LoadTreeByTagName(string xpath, string sortedBy)
         {
             treeView.Nodes.Clear();
-            treeNode = treeView.Nodes.Add("NetRix Help Center (by " + task + ")");
+            treeNode = treeView.Nodes.Add("NetRix Help Center (by " + sortedBy + ")");
             treeNode.BackColor = Color.Khaki;
-            XmlNode actNode = xmlDocument.SelectSingleNode(tagName);
+            XmlNode actNode = xmlDocument.SelectSingleNode(xpath);
             if (actNode != null)
             {
                 this.LoadTree(actNode.ChildNodes, treeNode);
@@ -353,15 +351,15 @@ namespace Netrix.HelpCenter
             {
                 case "Task":
                     LoadTreeByTagName("//Base[@Name='Task']", "Task");
-                    toolBar.Buttons[0].Pushed = true;
-                    toolBar.Buttons[1].Pushed = false;
+                    taskToolBarButton.Pushed = true;
+                    nameToolBarButton.Pushed = false;
                     htmlEditor1.LoadHtml("<center style=\"margin-top:100px;font-family:Verdana;font-size:24pt\">Help Center</center><p/><p/>" +
                           "<center>Please select a subnode to see examples...<p/><p/>(Sorted by Tasks)</center>");
                     break;
                 case "Name":
                     LoadTreeByTagName("//Base[@Name='Name']", "Name");
-                    toolBar.Buttons[0].Pushed = false;
-                    toolBar.Buttons[1].Pushed = true;
+                    taskToolBarButton.Pushed = false;
+                    nameToolBarButton.Pushed = true;
                     htmlEditor1.LoadHtml("<center style=\"margin-top:100px;font-family:Verdana;font-size:24pt\">Help Center</center><p/><p/>" +
                      "<center>Please select a subnode to see examples...<p/><p/>(Sorted by Name)</center>");
                     break;
