@@ -10,7 +10,7 @@ namespace Talvalix.Genesis.NetRix.WebEditing.UserInterface.PropertyGrid
 {	
 
 	/// <summary>
-	/// Summary description for PROPERTY_GRID_TOOLBAR.
+	/// Summary description for ToolBar.
 	/// </summary>
 	[ToolboxItem(false)]
 	public class ToolBar : System.Windows.Forms.UserControl
@@ -440,7 +440,7 @@ namespace Talvalix.Genesis.NetRix.WebEditing.UserInterface.PropertyGrid
 		{
 			// Only updates the highlight and raises no event, so the panel can sync the toolbar
 			// without a feedback loop. Unknown or null types are ignored.
-			switch ((type == null ? string.Empty : type.ToString()))
+			switch ((type == null ? string.Empty : type))
 			{
 				case "standard":
 					toolBarButtonStandard.ImageIndex = 8;
