@@ -281,9 +281,9 @@ namespace EventSchool2
 
 		private void menuItem1_Click(object sender, System.EventArgs e)
 		{
-			AboutDll.Fabout doIt = new AboutDll.Fabout();
-			doIt.ShowDialog();
-			doIt.Dispose();
+			AboutDll.Fabout aboutBox = new AboutDll.Fabout();
+			aboutBox.ShowDialog();
+			aboutBox.Dispose();
 			
 		}
 
@@ -355,16 +355,16 @@ namespace EventSchool2
 			// Multiplying before dividing keeps the share; 60/100 alone would be 0 in integer
 			// math. With panel3 597 wide, 597*60/100 = 358 and 597*40/100 = 238. Each result must
 			// stay within 16 bits, or the conversion throws OverflowException.
-			textBox1.Width = (int) Convert.ToInt16(panel1.Width * 90/100);
-			panel4.Width = (int) Convert.ToUInt16(panel3.Width * 60/100);
-			panel4.Height = (int) Convert.ToInt16(panel3.Height * 25/100);
-			htmlEditor1.Width = (int) Convert.ToInt16(panel3.Width * 60/100);
-			htmlEditor1.Height = (int) Convert.ToInt16(panel3.Height * 75/100);
-			panel2.Width = (int)Convert.ToInt16(panel3.Width * 40/100); 
+			textBox1.Width = Convert.ToInt16(panel1.Width * 90/100);
+			panel4.Width = Convert.ToUInt16(panel3.Width * 60/100);
+			panel4.Height = Convert.ToInt16(panel3.Height * 25/100);
+			htmlEditor1.Width = Convert.ToInt16(panel3.Width * 60/100);
+			htmlEditor1.Height = Convert.ToInt16(panel3.Height * 75/100);
+			panel2.Width = Convert.ToInt16(panel3.Width * 40/100); 
 			// Both lists take half of panel2, so a width of 238 gives 119 each.
-			listBox1.Width = (int) Convert.ToInt16(panel2.Width * 50/100);
+			listBox1.Width = Convert.ToInt16(panel2.Width * 50/100);
 			listBox1.Height = panel2.Height;
-			listBox2.Width = (int) Convert.ToInt16(panel2.Width * 50/100);
+			listBox2.Width = Convert.ToInt16(panel2.Width * 50/100);
 			listBox2.Height = panel2.Height;
 		}
 
@@ -384,15 +384,15 @@ namespace EventSchool2
 		/// </summary>
 		private void FEventSchool2_Resize(object sender, System.EventArgs e)
 		{
-			textBox1.Width = (int) System.Convert.ToInt16(panel1.Width * 90/100);
-			panel4.Width = (int) System.Convert.ToUInt16(panel3.Width * 60/100);
-			panel4.Height = (int) System.Convert.ToInt16(panel3.Height * 25/100);
-			htmlEditor1.Width = (int) System.Convert.ToInt16(panel3.Width * 60/100);
-			htmlEditor1.Height = (int) System.Convert.ToInt16(panel3.Height * 75/100);
-			panel2.Width = (int) System.Convert.ToInt16(panel3.Width * 40/100); 
-			listBox1.Width = (int) System.Convert.ToInt16(panel2.Width * 50/100);
+			textBox1.Width = System.Convert.ToInt16(panel1.Width * 90/100);
+			panel4.Width = System.Convert.ToUInt16(panel3.Width * 60/100);
+			panel4.Height = System.Convert.ToInt16(panel3.Height * 25/100);
+			htmlEditor1.Width = System.Convert.ToInt16(panel3.Width * 60/100);
+			htmlEditor1.Height = System.Convert.ToInt16(panel3.Height * 75/100);
+			panel2.Width = System.Convert.ToInt16(panel3.Width * 40/100); 
+			listBox1.Width = System.Convert.ToInt16(panel2.Width * 50/100);
 			listBox1.Height = panel2.Height;
-			listBox2.Width = (int) System.Convert.ToInt16(panel2.Width * 50/100);
+			listBox2.Width = System.Convert.ToInt16(panel2.Width * 50/100);
 			listBox2.Height = panel2.Height;
 		}
 
