@@ -23,7 +23,7 @@ namespace Talvalix.Samples
 		private System.Windows.Forms.ImageList imageList1;
 		private System.Windows.Forms.MainMenu mainMenu1;
 		private System.Windows.Forms.MenuItem menuItem1;
-		private System.Windows.Forms.ToolBarButton toolBarButton;
+		private System.Windows.Forms.ToolBarButton toolBarButtonAbout;
 		private Talvalix.Genesis.NetRix.HtmlEditor htmlEditor1;
 		private System.Windows.Forms.MenuItem menuItem2;
 		private System.Windows.Forms.MenuItem mnu_showsrc;
@@ -76,7 +76,7 @@ namespace Talvalix.Samples
 			this.toolBarButtonTMLeft = new System.Windows.Forms.ToolBarButton();
 			this.toolBarButtonTMRight = new System.Windows.Forms.ToolBarButton();
 			this.toolBarButtonTMUp = new System.Windows.Forms.ToolBarButton();
-			this.toolBarButton = new System.Windows.Forms.ToolBarButton();
+			this.toolBarButtonAbout = new System.Windows.Forms.ToolBarButton();
 			this.imageList1 = new System.Windows.Forms.ImageList(this.components);
 			this.mainMenu1 = new System.Windows.Forms.MainMenu();
 			this.menuItem1 = new System.Windows.Forms.MenuItem();
@@ -91,7 +91,7 @@ namespace Talvalix.Samples
 				this.toolBarButtonTable, this.toolBarButtonTInsertCol, this.toolBarButtonTInsertRow,
 				this.toolBarButtonTDelCol, this.toolBarButtonTDelRow, this.toolBarButtonTMerge,
 				this.toolBarButtonTMDown, this.toolBarButtonTMLeft, this.toolBarButtonTMRight,
-				this.toolBarButtonTMUp, this.toolBarButton}
+				this.toolBarButtonTMUp, this.toolBarButtonAbout}
             );
 				
 			this.toolBarFormatting.DropDownArrows = true;
@@ -164,11 +164,11 @@ namespace Talvalix.Samples
 			this.toolBarButtonTMUp.Tag = "mergeup";
 			this.toolBarButtonTMUp.ToolTipText = "Merge current cell with the cell up";
 			// 
-			// toolBarButton
+			// toolBarButtonAbout
 			// 
-			this.toolBarButton.ImageIndex = 11;
-			this.toolBarButton.Tag = "About";
-			this.toolBarButton.ToolTipText = "About";
+			this.toolBarButtonAbout.ImageIndex = 11;
+			this.toolBarButtonAbout.Tag = "About";
+			this.toolBarButtonAbout.ToolTipText = "About";
 			// 
 			// imageList1
 			// 
